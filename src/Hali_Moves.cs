@@ -103,7 +103,7 @@ public class Hali_Moves : MonoBehaviour {
 	}
 
 	private void upVars() {
-		BroadcastMessage("setpc.proration", pc.proration, SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage("setProration", pc.proration, SendMessageOptions.DontRequireReceiver);
 
 		upCharge();
 

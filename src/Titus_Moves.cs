@@ -127,7 +127,7 @@ public class Titus_Moves : MonoBehaviour {
 		else if(!pc.airborne)
 			pc.jpressure = 0;
 
-		if(pc.nstate.IsName("nSecond Jump") || pc.nstate.IsName("fSecond Jump") || pc.nstate.IsName("bSecondJump")){//second jump calculation
+		if(pc.nstate.IsName("nSecond Jump") || pc.nstate.IsName("fSecond Jump") || pc.nstate.IsName("bSecond Jump")){//second jump calculation
 			if(!pc.sjumped && pc.airborne){
 				Vector3 _v = rigidbody.velocity;
 				_v.y = 0;

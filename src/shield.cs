@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class shield : MonoBehaviour {
+
+	public int pNum;
+
+	void setPlayer (int p) {
+		pNum = p;
+	}
+}
