@@ -23,6 +23,13 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			var r = new List<T>();
+			foreach (Component c in Engine.components) if (c is T && !c.destroyed && !c.gameObject.prefab) r.Add((T)c);
+			return r.ToArray();
+		}
+
 		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.destroyQueue.Add(obj); }
 
 		// Clones a whole hierarchy, pointing references into the original at the clones.
