@@ -72,6 +72,10 @@ public static class Scene
 		}
 		Wall(0, 18, 60, 2);
 		Wall(0, -12, 60, 2);
+		GameObject sign = Object("Hologram", null, 0, 8);
+		Materials(sign, "hologram", 1);
+		sign.AddComponent<holoFlash>().rate = 0.05f;
+		Object("Gear", null, 0, -4).AddComponent<gearRotations>().rotInterval = new Vector3(0, 0, 90);
 
 		GameObject gc = Object("GameController", null, 0, 0, "GameController");
 		gmController gm = gc.AddComponent<gmController>();
