@@ -352,7 +352,6 @@ public static class Scene
 		c.AddTransition("Run", "Locomotion", a => a.GetFloat("lhor") < 0.2f);
 		c.AddTransition("Jump Prep", "Jump", Not("x"));
 		c.AddTransition("Jump Prep", "Jump", null, 1);
-		c.AddTransition("Jump", "Fall", a => a.GetFloat("yvel") < 0);
 
 		string[] aerials = { "nAir", "fAir", "bAir", "uAir", "dAir" };
 		foreach (string air in new[] { "Jump", "Fall", "nSecond Jump" })
@@ -367,6 +366,7 @@ public static class Scene
 			c.AddTransition(air, "fAir", a => a.GetBool("adown") && a.GetFloat("lhor") > 0.5f);
 			c.AddTransition(air, "nAir", Is("adown"));
 		}
+		c.AddTransition("Jump", "Fall", a => a.GetFloat("yvel") < 0);
 		foreach (string air in aerials) c.AddTransition(air, "Land", landed);
 		foreach (string air in new[] { "nSecond Jump", "Air Dodge", "Up B", "nAir", "fAir", "bAir", "uAir", "dAir" })
 			c.AddTransition(air, "Fall", null, 1);
