@@ -86,4 +86,178 @@ public class FightTests
 		Assert.True(Fight.Count("small wave(Clone)") > 0);
 		Assert.Empty(Debug.errors);
 	}
+
+	[Fact]
+	public void ProjectilesHitTheOtherFighterOnly()
+	{
+		Fight.Ready("Titus", "Hali");
+		Fight.Put(1, 2);
+		Fight.Put(2, -3);
+		Engine.Run(5);
+		Fight.Press("b2");
+		Assert.True(Fight.Until(() => GameObject.Find("Hali B Projectile(Clone)") != null, 60));
+		Transform shot = GameObject.Find("Hali B Projectile(Clone)").transform;
+		float x = shot.position.x;
+		Engine.Run(2);
+		Assert.True(shot.position.x > x, "flies the way Hali faces");
+		Assert.True(Fight.Until(() => shot == null, 60));
+		Assert.Equal(8, Fight.gm.damage[0]);
+		Assert.Equal(0, Fight.gm.damage[1]);
+
+		// Up Smash: held longer, each of the seven spheres carries more damage; the charge glows.
+		Engine.Run(60);
+		float[] sphere = new float[2];
+		for (int held = 0; held < 2; held++)
+		{
+			Input.SetAxis("lver2", 1);
+			Engine.Run(2);
+			Input.SetButton("a2", true);
+			Assert.True(Fight.Until(() => Fight.In(2, "Up Charge"), 10));
+			Engine.Run(held * 40);
+			Material mesh = Fight.Body(2).Find("Hali V2/Hali_Mesh").renderer.materials[8];
+			if (held == 1) Assert.True(mesh.color.r + mesh.color.g > 0.1f, "the charge glows");
+			Input.SetButton("a2", false);
+			Input.SetAxis("lver2", 0);
+			Assert.True(Fight.Until(() => Fight.Count("Hali Up Sphere(Clone)") == 7, 60));
+			sphere[held] = GameObject.Find("Hali Up Sphere(Clone)").GetComponent<hitBox>().damage;
+			Assert.True(Fight.Until(() => Fight.Count("Hali Up Sphere(Clone)") == 0, 60), "spheres go after their distance");
+		}
+		Assert.True(sphere[1] >= sphere[0] + 8);
+
+		// Titus's finisher, once his meter is full, raises swords that hit Hali and not him.
+		Engine.Run(60);
+		Fight.Put(1, -4);
+		Fight.Put(2, 4);
+		float titus = Fight.gm.damage[0], hali = Fight.gm.damage[1];
+		Fight.gm.SendMessage("addSmash", new Vector2(1, 100));
+		Engine.Run(2);
+		Fight.Press("b1");
+		Assert.True(Fight.Until(() => Fight.Count("Sword(Clone)") > 0, 150));
+		Assert.Equal(0, Fight.gm.smash[0]);
+		Assert.True(Fight.Until(() => Fight.gm.damage[1] > hali, 60));
+		Engine.Run(60);
+		Assert.Equal(titus, Fight.gm.damage[0]);
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void TitusGrabsPummelsAndThrowsHali()
+	{
+		// Charging a smash, Hali is not grabbable.
+		FaceOff(1.2f);
+		Input.SetAxis("lver2", -1);
+		Engine.Run(2);
+		Input.SetButton("a2", true);
+		Engine.Run(3);
+		Grab();
+		Engine.Run(15);
+		Assert.True(Fight.In(2, "Down Charge"));
+		Assert.False(Fight.Pc(2).held);
+		Input.SetButton("a2", false);
+		Input.SetAxis("lver2", 0);
+		Assert.True(Fight.Until(() => Fight.In(1, "Locomotion") && Fight.In(2, "Locomotion"), 60));
+
+		Fight.Put(2, 0.6f);
+		Engine.Run(2);
+		Grab();
+		Assert.True(Fight.Until(() => Fight.In(1, "Hold"), 30));
+		Engine.Run(2);
+		Assert.True(Fight.Pc(2).held);
+		Assert.True(Fight.Pc(1).grabbedPlayer == Fight.Body(2));
+		Assert.True(Fight.Body(2).position.x > Fight.Body(1).position.x + 1, "held in front");
+
+		Fight.Press("a1");
+		Assert.True(Fight.Until(() => Fight.gm.damage[1] > 0, 40));
+		Assert.Equal(3, Fight.gm.damage[1]);
+		Assert.True(Fight.Until(() => Fight.In(1, "Hold"), 40));
+		Assert.True(Fight.Pc(2).held, "still held after the pummel");
+
+		Input.SetAxis("lhor1", 1);
+		Assert.True(Fight.Until(() => Fight.gm.damage[1] > 3, 60));
+		Input.SetAxis("lhor1", 0);
+		Assert.Equal(15, Fight.gm.damage[1]);
+		Assert.False(Fight.Pc(2).held);
+		Assert.False(Fight.Pc(1).isHolding);
+		Assert.True(Fight.Pc(1).grabbedPlayer == null);
+		float x = Fight.Body(2).position.x;
+		Engine.Run(20);
+		Assert.True(Fight.Body(2).position.x > x + 1, "thrown forward");
+		Assert.Empty(Debug.errors);
+	}
+
+	static void Grab()
+	{
+		Input.SetButton("r11", true);
+		Engine.Run(4);
+		Fight.Press("a1");
+		Input.SetButton("r11", false);
+		Engine.Run(8);
+	}
+
+	[Theory, InlineData("Titus"), InlineData("Hali")]
+	public void FallingFighterHangsClimbsAndDropsFromTheLedge(string who)
+	{
+		Fight.Ready(who);
+		ledgeBox ledge = null;
+		foreach (ledgeBox l in Object.FindObjectsOfType<ledgeBox>()) if (l.face == 1) ledge = l;
+		Fight.Put(1, -8.6f, 0.5f);
+		Assert.True(Fight.Until(() => Fight.Pc(1).isLedging, 60));
+		Engine.Run(10);
+		Assert.True(ledge.ledgeGrabber == Fight.Body(1));
+		Assert.True(Fight.In(1, "Ledge Hold"));
+		Assert.InRange(Fight.Body(1).position.y, -2, -1.7f);
+
+		Input.SetAxis("lver1", 1);
+		Engine.Run(3);
+		Input.SetAxis("lver1", 0);
+		Assert.True(Fight.Until(() => Fight.In(1, "Locomotion"), 100));
+		Engine.Run(20);
+		Assert.Equal(0, Fight.Body(1).position.y, 1);
+		Assert.True(Fight.Body(1).position.x > -8, "climbed onto the stage");
+		Assert.True(ledge.ledgeGrabber == null);
+		Assert.Equal(0, ledge.usableTimer);
+
+		Fight.Put(1, -8.6f, 0.5f);
+		Assert.True(Fight.Until(() => Fight.Pc(1).isLedging, 60));
+		Engine.Run(10);
+		Input.SetAxis("lver1", -1);
+		Engine.Run(2);
+		Input.SetAxis("lver1", 0);
+		Assert.False(Fight.Pc(1).isLedging);
+		Assert.True(ledge.usableTimer > 10, "kept free of a regrab for a while");
+		Assert.True(Fight.Until(() => ledge.usableTimer == 0, 20));
+		Assert.True(Fight.Body(1).position.y < -2.5f, "dropped");
+		Assert.Empty(Debug.errors);
+	}
+
+	[Fact]
+	public void ShieldTakesHalfDamageAndBreaksIntoDizziness()
+	{
+		FaceOff(1);
+		Input.SetButton("r11", true);
+		Engine.Run(5);
+		Assert.True(Fight.In(1, "Shield"));
+		Renderer guard = Fight.Body(1).Find("shield").renderer;
+		Assert.True(guard.enabled);
+		float health = Fight.Pc(1).shieldHealth;
+		Fight.Press("a2");
+		Assert.True(Fight.Until(() => Fight.Pc(1).shieldHealth < health - 2, 30));
+		Assert.InRange(Fight.Pc(1).shieldHealth, health - 4, health - 2.5f);
+		Assert.Equal(0, Fight.gm.damage[0]);
+
+		Color before = Fight.Body(1).Find("Titus 1.02/Body").renderer.materials[0].color;
+		Fight.Body(1).SendMessage("damageShield", 100f);
+		Engine.Run(10);
+		Assert.True(Fight.Pc(1).shieldbreak);
+		Assert.Equal(50, Fight.Body(1).Find("breakEmit").GetComponent<ParticleSystem>().emitted);
+		Assert.True(Fight.In(1, "Dizzy"));
+		Assert.False(guard.enabled);
+		Color dizzy = Fight.Body(1).Find("Titus 1.02/Body").renderer.materials[0].color;
+		Assert.True(dizzy.r + dizzy.g + dizzy.b > before.r + before.g + before.b + 0.5f, "dizzy tint");
+		Input.SetButton("r11", false);
+		Assert.True(Fight.Until(() => Fight.In(1, "Locomotion"), 200));
+		Engine.Run(2);
+		Assert.Equal(Color.gray, Fight.Body(1).Find("Titus 1.02/Body").renderer.materials[0].color);
+		Assert.Empty(Debug.errors);
+	}
 }
