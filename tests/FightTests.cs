@@ -104,6 +104,18 @@ public class FightTests
 		Assert.Equal(8, Fight.gm.damage[0]);
 		Assert.Equal(0, Fight.gm.damage[1]);
 
+		// Hali's forward throw fires the weak form.
+		Engine.Run(60);
+		Fight.Put(1, -1.9f);
+		Engine.Run(2);
+		Fight.Press("l22");
+		Assert.True(Fight.Until(() => Fight.In(2, "Hold"), 30));
+		Input.SetAxis("lhor2", 1);
+		Assert.True(Fight.Until(() => GameObject.Find("Hali B Projectile Weak(Clone)") != null, 60));
+		Input.SetAxis("lhor2", 0);
+		Assert.True(Fight.Until(() => Fight.gm.damage[0] > 8, 30));
+		Assert.Equal(12, Fight.gm.damage[0]);
+
 		// Up Smash: held longer, each of the seven spheres carries more damage; the charge glows.
 		Engine.Run(60);
 		float[] sphere = new float[2];

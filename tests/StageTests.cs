@@ -22,7 +22,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void OneWayFloorLetsARiserThroughAndHoldsItAbove()
+	public void OneWayFloorLetsARiserThroughHoldsItAboveAndDropsItOnDown()
 	{
 		Fight.Ready("Titus");
 		Fight.Put(1, 0);
@@ -33,6 +33,13 @@ public class StageTests
 		Assert.True(top > 3.2f, "rose through the one-way floor");
 		Assert.InRange(Fight.Body(1).position.y, 3.1f, 3.2f);
 		Assert.False(Fight.Pc(1).airborne);
+
+		// A down flick on it drops through to the floor below.
+		Input.SetAxis("lver1", -1);
+		Engine.Run(5);
+		Input.SetAxis("lver1", 0);
+		Engine.Run(60);
+		Assert.Equal(0, Fight.Body(1).position.y, 1);
 	}
 
 	[Fact]

@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -53,7 +52,6 @@ namespace UnityEngine
 
 		// Rotates about z, then x, then y.
 		public static Quaternion Euler(Vector3 e) { return Axis(e.y, 0, 1, 0) * Axis(e.x, 1, 0, 0) * Axis(e.z, 0, 0, 1); }
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -150,7 +148,6 @@ namespace UnityEngine
 			if (!allowInverse) return Contains(p);
 			return p.x >= Math.Min(xMin, xMax) && p.x < Math.Max(xMin, xMax) && p.y >= Math.Min(yMin, yMax) && p.y < Math.Max(yMin, yMax);
 		}
-		public override string ToString() { return string.Format("(x:{0:F1}, y:{1:F1}, width:{2:F1}, height:{3:F1})", x, y, width, height); }
 	}
 
 	// Only what GUI rotation needs: a 2D affine transform in a 4x4 shape.
@@ -192,6 +189,5 @@ namespace UnityEngine
 	{
 		static readonly System.Random rng = new System.Random(1);
 		public static float Range(float min, float max) { return min + rng.Next(int.MaxValue) / (float)(int.MaxValue - 1) * (max - min); }
-		public static int Range(int min, int max) { return min >= max ? min : rng.Next(min, max); }
 	}
 }

@@ -63,8 +63,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		internal List<GameObject> Hierarchy()
 		{
 			var r = new List<GameObject> { gameObject };
