@@ -24,7 +24,7 @@ public class playerController : MonoBehaviour {
 	public bool a, b, x, r1;
 	public bool adown, bdown, xdown, r1down, l2down;
 	public bool ftap, utap, dtap;
-	Vector2[] stick = new Vector2[4];//Stick history, newest first
+	Vector2[] stick = new Vector2[3];//Stick history, newest first
 
 	//Timers, counted down once a step
 	public int stimer, dtimer, xTimer, ffTimer, ledgeTimer, ktimer, htimer, downTimer, diztimer, grabTimer, rprep;
