@@ -70,8 +70,11 @@ public class playerController : MonoBehaviour {
 	static readonly string[] attackStates = {"Jab 1", "Jab 2", "Jab 3", "Forward Tilt", "Down Tilt", "Up Tilt", "Dash Attack", "Forward Charge", "Up Charge", "Down Charge", "Forward Smash", "Up Smash", "Down Smash", "Getup Up Attack", "Ledge Attack", "Up B", "nAir", "fAir", "bAir", "uAir", "dAir", "Back Throw", "Down Throw", "Forward Throw", "Up Throw", "Pummel", "Final Smash"};
 	static readonly string[] chargeStates = {"Forward Charge", "Up Charge", "Down Charge", "Final Charge"};
 
+	Renderer shieldLook;
+
 	void Start () {
 		anim = character.GetComponent<Animator>();
+		shieldLook = transform.Find("shield").renderer;
 	}
 
 	public void upInfo(){
@@ -146,10 +149,14 @@ public class playerController : MonoBehaviour {
 	}
 
 	public void upAttack(){
-		attacking = false;
-		foreach (string s in attackStates)
-			if (cstate.IsName(s) || nstate.IsName(s))
-				attacking = true;
+		attacking = inAny(cstate, attackStates) || inAny(nstate, attackStates);
+	}
+
+	static bool inAny(AnimatorStateInfo state, string[] names){
+		foreach (string s in names)
+			if (state.IsName(s))
+				return true;
+		return false;
 	}
 
 	public void upSpawn(){
@@ -185,11 +192,7 @@ public class playerController : MonoBehaviour {
 			BroadcastMessage("switchOn", SendMessageOptions.DontRequireReceiver);
 		else
 			BroadcastMessage("switchOff", SendMessageOptions.DontRequireReceiver);
-		bool charging = false;
-		foreach (string s in chargeStates)
-			if (cstate.IsName(s))
-				charging = true;
-		SendMessage("chargeUp", charging, SendMessageOptions.DontRequireReceiver);
+		SendMessage("chargeUp", inAny(cstate, chargeStates), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void runFriction(){
@@ -201,10 +204,8 @@ public class playerController : MonoBehaviour {
 	}
 
 	public void upShield(){
-		Transform sh = transform.Find("shield");
 		bool up = cstate.IsName("Shield") && !shieldbreak;
-		if (sh != null)
-			sh.renderer.enabled = up;
+		shieldLook.enabled = up;
 		if (up)
 			shieldHealth -= Time.fixedDeltaTime * 5;
 		else if (!shieldbreak)

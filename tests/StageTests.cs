@@ -56,7 +56,6 @@ public class StageTests
 		Input.SetButton("r11", false);
 		Assert.True(Fight.Until(() => Fight.In(1, "Locomotion"), 100));
 		Engine.Run(30);
-		System.Console.WriteLine("x " + Fight.Body(1).position.x + " ep " + Fight.Pc(1).epoint);
 		Assert.True(Fight.Body(1).position.x < 8);
 		Assert.Equal(0, Fight.Body(1).position.y, 1);
 	}

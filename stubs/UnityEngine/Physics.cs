@@ -118,21 +118,25 @@ namespace UnityEngine
 			float dt = Time.fixedDeltaTime;
 			foreach (Rigidbody r in bodies) r.Integrate(dt);
 
+			// Each live collider with its body, found once a step.
 			var live = new List<Collider>();
+			var body = new List<Rigidbody>();
 			foreach (Collider c in all)
 			{
 				Rigidbody r = c.attachedRigidbody;
-				if (c.enabled && (r == null || r.detectCollisions)) live.Add(c);
+				if (c.enabled && (r == null || r.detectCollisions)) { live.Add(c); body.Add(r); }
 			}
 
 			// A solid collider of a moving body is pushed out of solid colliders that have no body.
-			foreach (Collider c in live)
+			for (int i = 0; i < live.Count; i++)
 			{
-				Rigidbody r = c.attachedRigidbody;
+				Collider c = live[i];
+				Rigidbody r = body[i];
 				if (c.isTrigger || r == null || r.isKinematic) continue;
-				foreach (Collider s in live)
+				for (int j = 0; j < live.Count; j++)
 				{
-					if (s.isTrigger || s.attachedRigidbody != null || ignored.Contains(Key(c, s))) continue;
+					Collider s = live[j];
+					if (s.isTrigger || body[j] != null || ignored.Contains(Key(c, s))) continue;
 					Vector3 o = Overlap(c, s);
 					if (o.x <= 0 || o.y <= 0 || o.z <= 0) continue;
 					Vector3 d = c.Center - s.Center, v = r.velocity;
@@ -159,7 +163,7 @@ namespace UnityEngine
 				{
 					Collider a = live[i], b = live[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = body[i], rb = body[j];
 					if ((ra == null && rb == null) || ra == rb || ignored.Contains(Key(a, b))) continue;
 					Vector3 o = Overlap(a, b);
 					if (o.x <= 0 || o.y <= 0 || o.z <= 0) continue;
