@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -126,9 +127,8 @@ public static class Scene
 
 	static void Prefabs()
 	{
-		RuntimeAnimatorController controller = Controller();
-		Resources.Register("titus", Fighter("titus", controller));
-		Resources.Register("hali", Fighter("hali", controller));
+		Resources.Register("titus", Fighter("titus", Controller("titus")));
+		Resources.Register("hali", Fighter("hali", Controller("hali")));
 		Resources.Register("Titus_Backfall", Backfall("titus"));
 		Resources.Register("Hali_Backfall", Backfall("hali"));
 
@@ -162,6 +162,18 @@ public static class Scene
 		rise.speed = 0.25f;
 		rise.distance = 8;
 		Resources.Register("Sword", sword);
+
+		// The sounds the scripts load: each plays its clip, blank here, and goes.
+		foreach (string name in ("Arm Whoosh 02 Sound,Arm Whoosh 06 Sound,Arm Whoosh 07 Sound,Arm Whoosh 11 Sound,"
+			+ "Arm Whoosh Multiple 01 Sound,Blaster Sound,Charge Sound,Dodge Sound,Floored Sound,Foot1 Sound,Jump Sound,"
+			+ "Quick Zap Sound,Second Jump Sound,Sword Slash 2 Sound,Sword Slash 3 Sound,deathExplode Sound,kick sound,"
+			+ "ledge sound,punch sound,shieldhit sound").Split(','))
+		{
+			GameObject sound = Object(name);
+			sound.AddComponent<AudioSource>();
+			sound.AddComponent<endSound>();
+			Resources.Register(name, sound);
+		}
 	}
 
 	// A hitBox of its own that hits whoever it touches, with a particle system.
@@ -213,10 +225,17 @@ public static class Scene
 			return model;
 		}
 		GameObject hali = Object("Hali V2", root.transform);
-		Materials(Object("Hali_Mesh", hali.transform), "hali ", 11);
-		look.matObjs = new Transform[0];
-		look.sharedColors = new Color[0];
-		look.matNames = new string[0];
+		GameObject mesh = Object("Hali_Mesh", hali.transform);
+		Materials(mesh, "hali ", 11);
+		// Her mesh's base colours by material name, as the Inspector holds them.
+		look.matObjs = new[] { mesh.transform };
+		look.sharedColors = new Color[11];
+		look.matNames = new string[11];
+		for (int i = 0; i < 11; i++)
+		{
+			look.sharedColors[i] = Color.gray;
+			look.matNames[i] = "hali " + i + " (Instance)";
+		}
 		return hali;
 	}
 
@@ -272,6 +291,7 @@ public static class Scene
 		GameObject guard = Object("shield", root.transform);
 		Box<SphereCollider>(guard, 2, 2, true, 0.9f);
 		Materials(guard, "shield", 1, false);
+		guard.GetComponent<Renderer>().sharedMaterials[0].hasColor = false;
 		guard.AddComponent<shield>();
 
 		GameObject hurt = Object("hurtBox", root.transform, 0, 0, "Hurtable");
@@ -284,7 +304,9 @@ public static class Scene
 		Box<BoxCollider>(feet, 0.5f, 0.2f, true);
 		feet.AddComponent<gcheck>();
 
-		Box<BoxCollider>(Object("pcheck", root.transform), 0.6f, 1.8f, true, 1.3f, 1).gameObject.AddComponent<pcheck>();
+		// From just above the feet to above the head, so that a one-way floor is let through before the
+		// body meets it and held again only once the body is clear of it.
+		Box<BoxCollider>(Object("pcheck", root.transform), 0.6f, 2.15f, true, 1.125f, 1).gameObject.AddComponent<pcheck>();
 		Box<BoxCollider>(Object("owgCheck", root.transform), 0.5f, 0.2f, true).gameObject.AddComponent<owgCheck>();
 		Box<BoxCollider>(Object("ledgeChecker", root.transform), 2, 0.6f, true, 2, 1).gameObject.AddComponent<ledgeChecker>();
 		Box<BoxCollider>(Object("hasGrab", root.transform), 3, 1.2f, true, 0.9f, 1).gameObject.AddComponent<hasGrab>();
@@ -302,112 +324,163 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// One controller for both fighters, with the states the scripts name and test. Any-state
-	/// transitions come first; exit times are in normalized time.
+	/// A fighter's controller, with the states its own scripts name, on the parameters its own Moves
+	/// set. Any-state transitions come first; a state that ends is left a few steps before its
+	/// normalized time reaches 1, so that the scripts that time it by its play time never see it wrap.
 	/// </summary>
-	public static RuntimeAnimatorController Controller()
+	public static RuntimeAnimatorController Controller(string kind)
 	{
+		bool titus = kind == "titus";
+		string[] lacks = (titus ? "B,Floored" : "Jab 3,fAir,fSecond Jump,bSecond Jump,Sidestep,Ledge Grab,Ledge Roll,Getup Up Attack,"
+			+ "Floor Hit Up,Final Charge,Final Smash").Split(',');
+		string floored = titus ? "Floor Hit Up" : "Floored", grab = titus ? "r1down" : "l2down";
 		var c = new RuntimeAnimatorController();
-		foreach (string s in ("Locomotion:1,Run:0.5,Jump Prep:0.2,Jump:0.5,Fall:1,Land:0.1,nSecond Jump:0.4,Air Dodge:0.4,"
-			+ "Front Roll:0.5,Back Roll:0.5,Shield:1,Dizzy:1,Hurt:0.5,Floored:0.5,Held:1,Ledge Grab:0.1,Ledge Hold:1,"
-			+ "Ledge Climb:1,Ledge Attack:1,Grab:0.4,Hold:1,Pummel:0.4,Forward Throw:0.6,Back Throw:0.6,Up Throw:0.6,"
-			+ "Down Throw:0.6,Jab 1:0.4,Jab 2:0.4,Jab 3:0.5,Forward Tilt:0.5,Up Tilt:0.5,Down Tilt:0.5,Dash Attack:0.5,"
-			+ "Forward Charge:1,Up Charge:1,Down Charge:1,Forward Smash:0.8,Up Smash:0.8,Down Smash:0.8,B:0.6,Up B:0.8,"
-			+ "Final Charge:0.5,Final Smash:3,nAir:0.5,fAir:0.5,bAir:0.5,uAir:0.5,dAir:0.5").Split(','))
-			c.AddState(s.Split(':')[0], float.Parse(s.Split(':')[1], System.Globalization.CultureInfo.InvariantCulture));
+		var length = new Dictionary<string, float>();
+		foreach (string s in ("Locomotion:1,Run:1,Jump Prep:0.3,Jump:0.5,Fall:1,Land:0.1,nSecond Jump:0.4,fSecond Jump:0.4,"
+			+ "bSecond Jump:0.4,Air Dodge:0.4,Front Roll:0.5,Back Roll:0.5,Sidestep:0.4,Shield:1,Dizzy:1,Hurt:0.5,Floored:0.5,"
+			+ "Floor Hit Up:0.5,Getup Up Attack:0.8,Held:1,Ledge Grab:0.1,Ledge Hold:1,Ledge Climb:1,Ledge Attack:1,Ledge Roll:0.8,"
+			+ "Grab:0.4,Dash Grab:0.5,Hold:1,Pummel:0.4,Forward Throw:0.6,Back Throw:0.6,Up Throw:0.6,Down Throw:0.6,Jab 1:0.4,"
+			+ "Jab 2:0.4,Jab 3:0.5,Forward Tilt:0.5,Up Tilt:0.5,Down Tilt:0.5,Dash Attack:0.5,Forward Charge:1,Up Charge:1,"
+			+ "Down Charge:1,Forward Smash:0.8,Up Smash:0.8,Down Smash:0.8,B:0.6,Up B:0.8,Final Charge:0.5,Final Smash:3,"
+			+ "nAir:0.5,fAir:0.5,bAir:0.5,uAir:0.5,dAir:0.5").Split(','))
+		{
+			string name = s.Split(':')[0];
+			if (Array.IndexOf(lacks, name) >= 0) continue;
+			length[name] = float.Parse(s.Split(':')[1], System.Globalization.CultureInfo.InvariantCulture);
+			c.AddState(name, length[name]);
+		}
+		// Only between states this fighter has; atEnd leaves two and a half steps before the end.
+		void T(string from, string to, Func<Animator, bool> when, bool atEnd = false, float duration = 0.04f, string user = null)
+		{
+			if ((from == null || length.ContainsKey(from)) && length.ContainsKey(to))
+				c.AddTransition(from, to, when, atEnd ? 1 - 0.05f / length[from] : 0, duration, user);
+		}
 
-		Func<Animator, bool> held = a => a.GetBool("Held") || a.GetBool("held");
+		Func<Animator, bool> held = Is(titus ? "Held" : "held");
 		Func<Animator, bool> up = a => a.GetFloat("lver") > 0.5f, down = a => a.GetFloat("lver") < -0.5f;
 		Func<Animator, bool> forward = a => a.GetFloat("lhor") > 0.5f && a.GetFloat("lbhor") == 0, back = a => a.GetFloat("lbhor") < -0.5f;
 		Func<Animator, bool> landed = a => !a.GetBool("airborne") && a.GetFloat("yvel") <= 0;
-		c.AddTransition(null, "Held", held);
-		c.AddTransition(null, "Hurt", a => a.GetInteger("htimer") > 0 && !held(a));
-		c.AddTransition(null, "Floored", a => a.GetInteger("downTimer") > 0);
-		c.AddTransition("Held", "Fall", a => !held(a) && a.GetBool("airborne"));
-		c.AddTransition("Held", "Locomotion", a => !held(a));
-		c.AddTransition("Hurt", "Fall", a => a.GetInteger("htimer") == 0 && a.GetBool("airborne"));
-		c.AddTransition("Hurt", "Locomotion", a => a.GetInteger("htimer") == 0);
-		c.AddTransition("Floored", "Locomotion", a => a.GetInteger("downTimer") == 0);
+		T(null, "Held", held);
+		T(null, "Hurt", a => a.GetInteger("htimer") > 0 && !held(a));
+		foreach (string s in new[] { "Hurt", "Fall", "Land" }) T(s, floored, a => a.GetInteger("downTimer") > 0);
+		T("Held", "Fall", a => !held(a) && a.GetBool("airborne"));
+		T("Held", "Locomotion", a => !held(a));
+		T("Hurt", "Fall", a => a.GetInteger("htimer") == 0 && a.GetBool("airborne"));
+		T("Hurt", "Locomotion", a => a.GetInteger("htimer") == 0);
+		T(floored, "Getup Up Attack", Is("adown"));
+		T(floored, "Locomotion", a => a.GetInteger("downTimer") == 0);
 
 		foreach (string g in new[] { "Locomotion", "Run" })
 		{
-			c.AddTransition(g, "Fall", a => a.GetBool("airborne") && a.GetFloat("yvel") < -1);
-			c.AddTransition(g, "Jump Prep", Is("xdown"));
+			T(g, "Fall", a => a.GetBool("airborne") && a.GetFloat("yvel") < -1);
+			T(g, "Jump Prep", Is("xdown"), false, 0.04f, g == "Run" ? "rprep" : null);
 		}
-		c.AddTransition("Locomotion", "Final Charge", a => a.GetBool("bdown") && a.GetBool("smashable"));
-		c.AddTransition("Locomotion", "Up B", a => a.GetBool("bdown") && up(a));
-		c.AddTransition("Locomotion", "B", Is("bdown"));
-		c.AddTransition("Locomotion", "Shield", Is("r1"));
-		c.AddTransition("Locomotion", "Grab", Is("l2down"));
-		Func<Animator, bool> smash = a => a.GetBool("adown") && a.GetInteger("stimer") > 0;
-		c.AddTransition("Locomotion", "Up Charge", a => smash(a) && up(a));
-		c.AddTransition("Locomotion", "Down Charge", a => smash(a) && down(a));
-		c.AddTransition("Locomotion", "Forward Charge", a => smash(a) && a.GetFloat("lhor") > 0.5f);
-		c.AddTransition("Locomotion", "Up Tilt", a => a.GetBool("adown") && up(a));
-		c.AddTransition("Locomotion", "Down Tilt", a => a.GetBool("adown") && down(a));
-		c.AddTransition("Locomotion", "Forward Tilt", a => a.GetBool("adown") && a.GetFloat("lhor") > 0.5f);
-		c.AddTransition("Locomotion", "Jab 1", Is("adown"));
-		c.AddTransition("Locomotion", "Run", Is("ftap"), 0, 0.04f, "torun");
-		c.AddTransition("Run", "Dash Attack", Is("adown"));
-		c.AddTransition("Run", "Locomotion", a => a.GetFloat("lhor") < 0.2f);
-		c.AddTransition("Jump Prep", "Jump", Not("x"));
-		c.AddTransition("Jump Prep", "Jump", null, 1);
+		T("Locomotion", "Final Charge", a => a.GetBool("bdown") && a.GetBool("smashable"));
+		T("Locomotion", "Up B", a => a.GetBool("bdown") && up(a));
+		T("Locomotion", "B", Is("bdown"));
+		T("Locomotion", "Shield", Is("r1"));
+		if (!titus) T("Locomotion", "Grab", Is("l2down"));
+		// A smash takes a tap of this step or of the last few.
+		Func<Animator, bool> smash = a => a.GetBool("adown")
+			&& (a.GetInteger("stimer") > 0 || a.GetBool("ftap") || a.GetBool("utap") || a.GetBool("dtap"));
+		T("Locomotion", "Up Charge", a => smash(a) && up(a));
+		T("Locomotion", "Down Charge", a => smash(a) && down(a));
+		T("Locomotion", "Forward Charge", a => smash(a) && a.GetFloat("lhor") > 0.5f);
+		T("Locomotion", "Up Tilt", a => a.GetBool("adown") && up(a));
+		T("Locomotion", "Down Tilt", a => a.GetBool("adown") && down(a));
+		T("Locomotion", "Forward Tilt", a => a.GetBool("adown") && a.GetFloat("lhor") > 0.5f);
+		T("Locomotion", "Jab 1", Is("adown"));
+		T("Locomotion", "Run", Is("ftap"), false, 0.04f, "torun");
+		T("Run", "Dash Attack", Is("adown"));
+		T("Run", "Dash Grab", Is(grab));
+		T("Run", "Locomotion", a => a.GetFloat("lhor") < 0.2f);
+		T("Jump Prep", "Jump", Not("x"), false, 0.02f);
+		T("Jump Prep", "Jump", null, true, 0.02f);
 
 		string[] aerials = { "nAir", "fAir", "bAir", "uAir", "dAir" };
-		foreach (string air in new[] { "Jump", "Fall", "nSecond Jump" })
+		foreach (string air in new[] { "Jump", "Fall", "nSecond Jump", "fSecond Jump", "bSecond Jump" })
 		{
-			c.AddTransition(air, "Land", landed);
-			c.AddTransition(air, "Air Dodge", Is("r1down"));
-			if (air != "nSecond Jump") c.AddTransition(air, "nSecond Jump", a => a.GetBool("xdown") && !a.GetBool("sjumped"));
-			c.AddTransition(air, "Up B", a => a.GetBool("bdown") && up(a) && !a.GetBool("upbed"));
-			c.AddTransition(air, "uAir", a => a.GetBool("adown") && up(a));
-			c.AddTransition(air, "dAir", a => a.GetBool("adown") && down(a));
-			c.AddTransition(air, "bAir", a => a.GetBool("adown") && back(a));
-			c.AddTransition(air, "fAir", a => a.GetBool("adown") && a.GetFloat("lhor") > 0.5f);
-			c.AddTransition(air, "nAir", Is("adown"));
+			T(air, "Land", landed);
+			T(air, "Air Dodge", Is("r1down"));
+			if (!air.Contains("Second"))
+			{
+				Func<Animator, bool> again = a => a.GetBool("xdown") && !a.GetBool("sjumped");
+				T(air, "fSecond Jump", a => again(a) && forward(a));
+				T(air, "bSecond Jump", a => again(a) && back(a));
+				T(air, "nSecond Jump", again);
+			}
+			T(air, "Up B", a => a.GetBool("bdown") && up(a) && !a.GetBool("upbed"));
+			T(air, "uAir", a => a.GetBool("adown") && up(a));
+			T(air, "dAir", a => a.GetBool("adown") && down(a));
+			T(air, "bAir", a => a.GetBool("adown") && back(a));
+			T(air, "fAir", a => a.GetBool("adown") && a.GetFloat("lhor") > 0.5f);
+			T(air, "nAir", Is("adown"));
 		}
-		c.AddTransition("Jump", "Fall", a => a.GetFloat("yvel") < 0);
-		foreach (string air in aerials) c.AddTransition(air, "Land", landed);
-		foreach (string air in new[] { "nSecond Jump", "Air Dodge", "Up B", "nAir", "fAir", "bAir", "uAir", "dAir" })
-			c.AddTransition(air, "Fall", null, 1);
-		c.AddTransition("Air Dodge", "Land", landed);
+		T("Jump", "Fall", a => a.GetFloat("yvel") < 0);
+		foreach (string air in aerials) T(air, "Land", landed);
+		foreach (string air in new[] { "nSecond Jump", "fSecond Jump", "bSecond Jump", "Air Dodge", "Up B", "nAir", "fAir", "bAir", "uAir", "dAir" })
+			T(air, "Fall", null, true);
+		T("Air Dodge", "Land", landed);
 
-		c.AddTransition("Shield", "Dizzy", Is("shieldbreak"));
-		c.AddTransition("Shield", "Grab", Is("adown"));
-		c.AddTransition("Shield", "Front Roll", forward);
-		c.AddTransition("Shield", "Back Roll", back);
-		c.AddTransition("Shield", "Locomotion", Not("r1"));
-		c.AddTransition("Dizzy", "Locomotion", a => a.GetInteger("diztimer") == 0);
+		T("Shield", "Dizzy", a => a.GetInteger("diztimer") > 0);
+		T("Shield", "Grab", Is("adown"));
+		T("Shield", "Sidestep", Is("dtap"));
+		T("Shield", "Front Roll", forward);
+		T("Shield", "Back Roll", back);
+		T("Shield", "Locomotion", Not("r1"));
+		T("Dizzy", "Locomotion", a => a.GetInteger("diztimer") == 0);
 
-		c.AddTransition("Grab", "Hold", Is("hold"));
-		c.AddTransition("Hold", "Pummel", Is("adown"));
-		c.AddTransition("Hold", "Forward Throw", forward);
-		c.AddTransition("Hold", "Back Throw", back);
-		c.AddTransition("Hold", "Up Throw", up);
-		c.AddTransition("Hold", "Down Throw", down);
-		c.AddTransition("Hold", "Locomotion", Not("hold"));
-		c.AddTransition("Pummel", "Hold", null, 1);
+		foreach (string g in new[] { "Grab", "Dash Grab" }) T(g, "Hold", Is("hold"));
+		T("Hold", "Pummel", Is("adown"));
+		T("Hold", "Forward Throw", forward);
+		T("Hold", "Back Throw", back);
+		T("Hold", "Up Throw", up);
+		T("Hold", "Down Throw", down);
+		T("Hold", "Locomotion", Not("hold"));
+		T("Pummel", "Hold", null, true);
 
-		c.AddTransition("Ledge Grab", "Ledge Hold", null, 1);
+		T("Ledge Grab", "Ledge Hold", null, true);
 		foreach (string l in new[] { "Ledge Grab", "Ledge Hold" })
-			c.AddTransition(l, "Fall", a => !a.GetBool("ledge") || a.GetInteger("ltimer") == 0);
-		c.AddTransition("Ledge Hold", "Ledge Attack", Is("adown"));
-		c.AddTransition("Ledge Hold", "Ledge Climb", a => up(a) || forward(a));
-		c.AddTransition("Ledge Hold", "nSecond Jump", Is("xdown"));
-		c.AddTransition("Ledge Attack", "Ledge Hold", Is("ledge"), 1);
+			T(l, "Fall", a => !a.GetBool("ledge") || a.GetInteger("ltimer") == 0);
+		T("Ledge Hold", "Ledge Attack", Is("adown"));
+		T("Ledge Hold", "Ledge Roll", Is("r1down"));
+		T("Ledge Hold", "Ledge Climb", a => up(a) || forward(a));
+		T("Ledge Hold", "nSecond Jump", Is("xdown"));
+		T("Ledge Attack", "Ledge Hold", Is("ledge"), true);
 
-		c.AddTransition("Jab 1", "Jab 2", a => a.GetInteger("dtimer") > 0, 0.9f);
-		c.AddTransition("Jab 2", "Jab 3", a => a.GetInteger("dtimer") > 1000, 0.9f);
+		T("Jab 1", "Jab 2", a => a.GetInteger("dtimer") > 0, true);
+		T("Jab 2", "Jab 3", a => a.GetInteger("dtimer") > 1000, true);
 		foreach (string charge in new[] { "Forward", "Up", "Down" })
 		{
-			c.AddTransition(charge + " Charge", charge + " Smash", Not("a"));
-			c.AddTransition(charge + " Charge", charge + " Smash", null, 1);
+			T(charge + " Charge", charge + " Smash", Not("a"));
+			T(charge + " Charge", charge + " Smash", null, true);
 		}
-		c.AddTransition("Final Charge", "Final Smash", null, 1);
-		foreach (string s in new[] { "Land", "Front Roll", "Back Roll", "Grab", "Forward Throw", "Back Throw", "Up Throw", "Down Throw",
-			"Ledge Climb", "Ledge Attack", "Jab 1", "Jab 2", "Jab 3", "Forward Tilt", "Up Tilt", "Down Tilt", "Dash Attack",
-			"Forward Smash", "Up Smash", "Down Smash", "B", "Final Smash" })
-			c.AddTransition(s, "Locomotion", null, 1);
+		T("Final Charge", "Final Smash", null, true);
+		foreach (string s in new[] { "Land", "Front Roll", "Back Roll", "Sidestep", "Getup Up Attack", "Grab", "Dash Grab", "Forward Throw",
+			"Back Throw", "Up Throw", "Down Throw", "Ledge Climb", "Ledge Attack", "Ledge Roll", "Jab 1", "Jab 2", "Jab 3", "Forward Tilt",
+			"Up Tilt", "Down Tilt", "Dash Attack", "Forward Smash", "Up Smash", "Down Smash", "B", "Final Smash" })
+			T(s, "Locomotion", null, true);
+
+		// Where a move's animation carries its box behind, above or below the model.
+		Vector3 behind = new Vector3(0, 1, -0.7f), above = new Vector3(0, 2.2f, 0.3f), below = new Vector3(0, -0.3f, 0);
+		if (titus)
+		{
+			c.Place("Back Throw", "sword", new Vector3(0, 1, -2.4f));
+			c.Place("bAir", "rLeg", behind);
+			c.Place("Ledge Attack", "sword", new Vector3(0, 2.3f, 0.8f));
+			foreach (string s in new[] { "uAir", "Up Tilt", "Up Smash" }) c.Place(s, "sword", above);
+			c.Place("dAir", "sword", below);
+			c.Place("Down Smash", "sword", new Vector3(0, 0.4f, -0.9f), 0.2f);
+			c.Place("Getup Up Attack", "sword", new Vector3(0, 0.4f, -0.9f), 0.45f);
+		}
+		else
+		{
+			c.Place("bAir", "rLeg", behind);
+			c.Place("bAir", "lLeg", behind);
+			c.Place("uAir", "rLeg", above);
+			c.Place("Up Tilt", "fist", above);
+			c.Place("dAir", "lElbow", below);
+		}
 		return c;
 	}
 

@@ -169,7 +169,7 @@ public class Titus_Moves : MonoBehaviour {
 		if(pc.upbed)
 			pc.sjumped = true;
 		
-		if(pc.cstate.IsName("Front Roll") || (pc.cstate.IsName("Ledge Roll") && pc.cplaytime<= .5f)){//what direction you face on rolls (make it appear like you flip over)
+		if((pc.cstate.IsName("Front Roll") || pc.cstate.IsName("Ledge Roll")) && pc.cplaytime<= .5f){//what direction you face on rolls (make it appear like you flip over)
 			pc.froll = true;
 		}
 		// Rolls flip facing at the end, once the animation has visually turned; leaving the state

@@ -69,6 +69,7 @@ public class playerController : MonoBehaviour {
 
 	static readonly string[] attackStates = {"Jab 1", "Jab 2", "Jab 3", "Forward Tilt", "Down Tilt", "Up Tilt", "Dash Attack", "Forward Charge", "Up Charge", "Down Charge", "Forward Smash", "Up Smash", "Down Smash", "Getup Up Attack", "Ledge Attack", "Up B", "nAir", "fAir", "bAir", "uAir", "dAir", "Back Throw", "Down Throw", "Forward Throw", "Up Throw", "Pummel", "Final Smash"};
 	static readonly string[] chargeStates = {"Forward Charge", "Up Charge", "Down Charge", "Final Charge"};
+	static readonly string[] pushStates = {"Front Roll", "Back Roll", "Ledge Roll", "Dash Attack", "Dash Grab", "Jab 2", "Jab 3"};//The Moves push or slow the fighter in these
 
 	Renderer shieldLook;
 
@@ -196,7 +197,7 @@ public class playerController : MonoBehaviour {
 	}
 
 	public void runFriction(){
-		if (!airborne && lhor < .2f && ktimer <= 0){
+		if (!airborne && lhor < .2f && ktimer <= 0 && !inAny(cstate, pushStates) && !inAny(nstate, pushStates)){
 			Vector3 v = rigidbody.velocity;
 			v.x = Mathf.MoveTowards(v.x, 0, 1);
 			rigidbody.velocity = v;

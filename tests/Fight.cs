@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // The example's scene with its fighters spawned, released from their platforms and landed.
@@ -45,4 +46,26 @@ static class Fight
 	{
 		return Array.FindAll(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name).Length;
 	}
+
+	// From now on, counts each start of these sounds, which go a step after they start.
+	public static void Listen(params string[] names)
+	{
+		foreach (string name in names)
+		{
+			((GameObject)Resources.Load(name)).AddComponent<Ear>();
+			Ear.heard.Remove(name + "(Clone)");
+		}
+	}
+
+	public static int Heard(string name)
+	{
+		int n;
+		return Ear.heard.TryGetValue(name + "(Clone)", out n) ? n : 0;
+	}
+}
+
+class Ear : MonoBehaviour
+{
+	internal static readonly Dictionary<string, int> heard = new Dictionary<string, int>();
+	void Awake() { heard[name] = Fight.Heard(name.Replace("(Clone)", "")) + 1; }
 }

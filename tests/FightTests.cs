@@ -68,6 +68,26 @@ public class FightTests
 		Fight.gm.SendMessage("setDamage", new Vector2(2, 200));
 		Assert.True(Hit(1, 0.6f).y > low * 2, "knockback grows with damage");
 
+		// A forward flick with a pressed on the next step charges Titus's forward smash.
+		Engine.Run(60);
+		Fight.Put(1, -3);
+		Engine.Run(5);
+		Input.SetAxis("lhor1", 1);
+		Engine.Run(1);
+		Fight.Press("a1");
+		Input.SetAxis("lhor1", 0);
+		Assert.True(Fight.Until(() => Fight.In(1, "Forward Charge"), 5));
+
+		// Launched and landed without the shield button, Titus lies floored and attacks getting up.
+		Hit(2, 0.6f);
+		Assert.True(Fight.Until(() => Fight.In(1, "Floor Hit Up"), 100));
+		Fight.Put(2, Fight.Body(1).position.x + Fight.Pc(1).face);
+		float hali = Fight.gm.damage[1];
+		Fight.Press("a1");
+		Assert.True(Fight.Until(() => Fight.In(1, "Getup Up Attack"), 5));
+		Assert.True(Fight.Until(() => Fight.gm.damage[1] > hali, 40));
+		Assert.InRange(Fight.gm.damage[1] - hali, 9, 10);
+
 		Assert.Empty(Debug.errors);
 	}
 
@@ -194,6 +214,34 @@ public class FightTests
 		float x = Fight.Body(2).position.x;
 		Engine.Run(20);
 		Assert.True(Fight.Body(2).position.x > x + 1, "thrown forward");
+
+		// The back throw swings her behind him, where its sword hits her backwards.
+		Engine.Run(60);
+		Fight.Put(1, -0.6f);
+		Fight.Put(2, 0.6f);
+		Engine.Run(2);
+		Grab();
+		Assert.True(Fight.Until(() => Fight.In(1, "Hold"), 30));
+		float before = Fight.gm.damage[1];
+		Input.SetAxis("lhor1", -1);
+		Assert.True(Fight.Until(() => Fight.gm.damage[1] > before, 60));
+		Input.SetAxis("lhor1", 0);
+		Assert.Equal(12, Fight.gm.damage[1] - before, 2);
+		Engine.Run(20);
+		Assert.True(Fight.Body(2).position.x < Fight.Body(1).position.x - 2, "thrown backwards");
+
+		// Running, his grab button grabs on the run.
+		Engine.Run(60);
+		Fight.Put(1, -4);
+		Fight.Put(2, 0);
+		Engine.Run(5);
+		Input.SetAxis("lhor1", 1);
+		Assert.True(Fight.Until(() => Fight.In(1, "Run"), 10));
+		Assert.True(Fight.Until(() => Fight.Body(1).position.x > -2, 30));
+		Fight.Press("r11");
+		Input.SetAxis("lhor1", 0);
+		Assert.True(Fight.Until(() => Fight.In(1, "Dash Grab"), 5));
+		Assert.True(Fight.Until(() => Fight.In(1, "Hold"), 30));
 		Assert.Empty(Debug.errors);
 	}
 
@@ -229,6 +277,21 @@ public class FightTests
 		Assert.True(ledge.ledgeGrabber == null);
 		Assert.Equal(0, ledge.usableTimer);
 
+		if (who == "Titus")
+		{
+			// The shield button rolls him from the hang onto the stage, turned round once.
+			Fight.Put(1, -8.6f, 0.5f);
+			Assert.True(Fight.Until(() => Fight.Pc(1).isLedging, 60));
+			Engine.Run(10);
+			Fight.Press("r11");
+			Assert.True(Fight.Until(() => Fight.In(1, "Ledge Roll"), 10));
+			Assert.True(Fight.Until(() => Fight.In(1, "Locomotion"), 60));
+			Assert.True(Fight.Body(1).position.x > -7.5f, "rolled onto the stage");
+			Assert.Equal(-1, Fight.Pc(1).face);
+			Assert.True(ledge.ledgeGrabber == null);
+			Engine.Run(20);
+		}
+
 		Fight.Put(1, -8.6f, 0.5f);
 		Assert.True(Fight.Until(() => Fight.Pc(1).isLedging, 60));
 		Engine.Run(10);
@@ -257,6 +320,16 @@ public class FightTests
 		Assert.InRange(Fight.Pc(1).shieldHealth, health - 4, health - 2.5f);
 		Assert.Equal(0, Fight.gm.damage[0]);
 
+		// A down flick in the shield sidesteps, invincible for a moment, with its sound.
+		Fight.Listen("Dodge Sound");
+		Input.SetAxis("lver1", -1);
+		Assert.True(Fight.Until(() => Fight.In(1, "Sidestep"), 10));
+		Engine.Run(1);
+		Assert.True(Fight.Pc(1).isInvincible);
+		Assert.Equal(1, Fight.Heard("Dodge Sound"));
+		Input.SetAxis("lver1", 0);
+		Assert.True(Fight.Until(() => Fight.In(1, "Shield"), 60));
+
 		Color before = Fight.Body(1).Find("Titus 1.02/Body").renderer.materials[0].color;
 		Fight.Body(1).SendMessage("damageShield", 100f);
 		Engine.Run(10);
@@ -270,6 +343,13 @@ public class FightTests
 		Assert.True(Fight.Until(() => Fight.In(1, "Locomotion"), 200));
 		Engine.Run(2);
 		Assert.Equal(Color.gray, Fight.Body(1).Find("Titus 1.02/Body").renderer.materials[0].color);
+
+		// Hali's shield breaks into dizziness too.
+		Input.SetButton("r12", true);
+		Engine.Run(5);
+		Fight.Body(2).SendMessage("damageShield", 100f);
+		Assert.True(Fight.Until(() => Fight.In(2, "Dizzy"), 10));
+		Input.SetButton("r12", false);
 		Assert.Empty(Debug.errors);
 	}
 }

@@ -24,6 +24,15 @@ public class LooksTests
 		Assert.Equal(2.5f, Titus("Body", 0).r, 2);
 		Engine.Run(20);
 		Assert.Equal(Color.gray, Titus("Body", 0));
+		Assert.Equal(Color.gray, Fight.Body(1).Find("shield").renderer.materials[0].color);
+
+		// Hali's layers go again from her base colours: after the spawn flash, and after a hit.
+		Assert.Equal(Color.gray, Hali(0));
+		Fight.Body(2).SendMessage("dflash");
+		Engine.Run(1);
+		Assert.True(Hali(0).r > 2);
+		Engine.Run(20);
+		Assert.Equal(Color.gray, Hali(0));
 
 		// Costume 8 is blue for Hali; 3 is white, and slots 8 and 10 are always black.
 		Assert.Equal(Color.blue, Hali(1));

@@ -65,6 +65,7 @@ public class MatchTests
 		gmController gm = Fight.Ready("Titus", "Hali");
 		gameHUD hud = gm.GetComponent<gameHUD>();
 		gm.SendMessage("setDamage", new Vector2(1, 30));
+		Fight.Listen("deathExplode Sound");
 		Fight.Put(1, -19, 3);
 		Engine.Run(1);
 		Assert.True(gm.characters[0] == null);
@@ -75,7 +76,7 @@ public class MatchTests
 		GameObject backfall = GameObject.Find("Titus_Backfall(Clone)");
 		Assert.Equal(15, backfall.transform.position.z);
 		Engine.Run(1);
-		Assert.Equal(1, Fight.Count("deathExplode Sound(Clone)"));
+		Assert.Equal(1, Fight.Heard("deathExplode Sound"));
 
 		Engine.Run(105);
 		Assert.True(gm.characters[0] != null);

@@ -77,6 +77,35 @@ public class MovementTests
 		Assert.True(Fight.Until(() => Fight.In(1, "Locomotion")));
 		Assert.True(Fight.Body(1).GetComponent<Rigidbody>().useGravity);
 		Assert.Equal(0, Fight.Body(1).position.y, 1);
+
+		// A roll with the stick let go goes most of the way it goes with the stick held, and turns
+		// the fighter round once.
+		float[] roll = new float[2];
+		for (int held = 0; held < 2; held++)
+		{
+			Fight.Put(1, -3);
+			Input.SetAxis("lhor1", 0.3f);
+			Engine.Run(1);
+			Input.SetAxis("lhor1", 0);
+			Engine.Run(20);
+			Input.SetButton("r11", true);
+			Engine.Run(5);
+			Input.SetAxis("lhor1", 1);
+			Assert.True(Fight.Until(() => Fight.In(1, "Front Roll"), 10));
+			if (held == 0) Input.SetAxis("lhor1", 0);
+			Input.SetButton("r11", false);
+			float x = Fight.Body(1).position.x;
+			int turns = 0, face = Fight.Pc(1).face;
+			for (int i = 0; i < 60; i++)
+			{
+				if (Fight.In(1, "Front Roll")) roll[held] = Fight.Body(1).position.x - x;
+				else Input.SetAxis("lhor1", 0);
+				Engine.Step();
+				if (Fight.Pc(1).face != face) { turns++; face = Fight.Pc(1).face; }
+			}
+			Assert.Equal(1, turns);
+		}
+		Assert.True(roll[0] > 0.8f * roll[1], "friction leaves the roll's push");
 		Assert.Empty(Debug.errors);
 	}
 }

@@ -24,7 +24,8 @@ public class StageTests
 	[Fact]
 	public void OneWayFloorLetsARiserThroughHoldsItAboveAndDropsItOnDown()
 	{
-		Fight.Ready("Titus");
+		Fight.Ready("Titus", "Hali");
+		Fight.Put(2, -6);
 		Fight.Put(1, 0);
 		Engine.Run(5);
 		Fight.Press("x1", 12);
@@ -40,6 +41,17 @@ public class StageTests
 		Input.SetAxis("lver1", 0);
 		Engine.Run(60);
 		Assert.Equal(0, Fight.Body(1).position.y, 1);
+
+		// A jump that reaches into it without clearing it falls back below.
+		Fight.Put(1, -6);
+		Fight.Put(2, 0);
+		Engine.Run(5);
+		Fight.Press("x2", 11);
+		top = 0;
+		for (int i = 0; i < 150; i++) { Engine.Step(); top = Mathf.Max(top, Fight.Body(2).position.y); }
+		Assert.InRange(top, 2.5f, 3.1f);
+		Assert.Equal(0, Fight.Body(2).position.y, 1);
+		Assert.Empty(Debug.errors);
 	}
 
 	[Fact]

@@ -6,7 +6,8 @@ namespace UnityEngine
 {
 	public class RuntimeAnimatorController
 	{
-		internal class State { public string name; public float length; }
+		internal class State { public string name; public float length; public readonly List<Key> keys = new List<Key>(); }
+		internal class Key { public string child; public Vector3 position; public float from; }
 		internal class Transition
 		{
 			public State from, to;
@@ -16,6 +17,7 @@ namespace UnityEngine
 		}
 		internal readonly List<State> states = new List<State>();
 		internal readonly List<Transition> transitions = new List<Transition>();
+		internal readonly HashSet<string> placed = new HashSet<string>();
 
 		// The first state added is the one the animator starts in.
 		public void AddState(string name, float length)
@@ -27,6 +29,14 @@ namespace UnityEngine
 		public void AddTransition(string from, string to, Func<Animator, bool> condition, float exitTime = 0, float duration = 0.04f, string userName = null)
 		{
 			transitions.Add(new Transition { from = from == null ? null : Get(from), to = Get(to), condition = condition, exitTime = exitTime, duration = duration, userName = userName });
+		}
+
+		// While the state plays, from that normalized time on, the model's child of that name stands
+		// at that local position, as an animation clip carries it; elsewhere it stands where it was.
+		public void Place(string state, string child, Vector3 localPosition, float from = 0)
+		{
+			Get(state).keys.Add(new Key { child = child, position = localPosition, from = from });
+			placed.Add(child);
 		}
 
 		internal State Get(string name)
@@ -59,6 +69,7 @@ namespace UnityEngine
 		[NonSerialized] RuntimeAnimatorController.State current;
 		[NonSerialized] RuntimeAnimatorController.Transition active;
 		[NonSerialized] float time, nextTime, progress;
+		[NonSerialized] Dictionary<string, Vector3> rest;
 
 		Dictionary<string, float> Params { get { return parameters ?? (parameters = new Dictionary<string, float>()); } }
 		public void SetFloat(string name, float v) { Params[name] = v; }
@@ -101,7 +112,12 @@ namespace UnityEngine
 		internal void Advance(float dt)
 		{
 			if (Current == null || speed == 0) return;
-			dt *= speed;
+			Step(dt * speed);
+			Place();
+		}
+
+		void Step(float dt)
+		{
 			time += dt / current.length;
 			if (active != null)
 			{
@@ -121,6 +137,21 @@ namespace UnityEngine
 					else { active = t; nextTime = 0; progress = 0; }
 					return;
 				}
+		}
+
+		void Place()
+		{
+			if (rest == null) rest = new Dictionary<string, Vector3>();
+			float t = time % 1;
+			foreach (string child in runtimeAnimatorController.placed)
+			{
+				Transform box = transform.Find(child);
+				if (box == null) continue;
+				if (!rest.ContainsKey(child)) rest[child] = box.localPosition;
+				Vector3 p = rest[child];
+				foreach (var k in current.keys) if (k.child == child && k.from <= t) p = k.position;
+				box.localPosition = p;
+			}
 		}
 	}
 }
