@@ -398,13 +398,13 @@ public static class Scene
 		T("Jump Prep", "Jump", null, true, 0.02f);
 
 		string[] aerials = { "nAir", "fAir", "bAir", "uAir", "dAir" };
+		Func<Animator, bool> again = a => a.GetBool("xdown") && !a.GetBool("sjumped");
 		foreach (string air in new[] { "Jump", "Fall", "nSecond Jump", "fSecond Jump", "bSecond Jump" })
 		{
 			T(air, "Land", landed);
 			T(air, "Air Dodge", Is("r1down"));
 			if (!air.Contains("Second"))
 			{
-				Func<Animator, bool> again = a => a.GetBool("xdown") && !a.GetBool("sjumped");
 				T(air, "fSecond Jump", a => again(a) && forward(a));
 				T(air, "bSecond Jump", a => again(a) && back(a));
 				T(air, "nSecond Jump", again);

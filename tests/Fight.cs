@@ -67,5 +67,10 @@ static class Fight
 class Ear : MonoBehaviour
 {
 	internal static readonly Dictionary<string, int> heard = new Dictionary<string, int>();
-	void Awake() { heard[name] = Fight.Heard(name.Replace("(Clone)", "")) + 1; }
+	void Awake()
+	{
+		int n;
+		heard.TryGetValue(name, out n);
+		heard[name] = n + 1;
+	}
 }
