@@ -114,7 +114,6 @@ public static class Scene
 		tracker.zmax = -8;
 		tracker.xmaxDist = 16;
 		tracker.ymaxDist = 9;
-		tracker.maxcDist = 16;
 		return gm;
 	}
 

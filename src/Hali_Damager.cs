@@ -311,7 +311,7 @@ public class Hali_Damager : MonoBehaviour {
 			}			
 			// Up Tilt is active from the start of the clip until 0.7 and only while the state is
 			// not changing. After that it resets like Jab 1.
-			if(pc.cstate.IsName("Up Tilt") && pc.cplaytime <= 0.7f)
+			if(pc.cstate.IsName("Up Tilt"))
 			{
 				if(pc.cplaytime <= 0.7f && !pc.tchange)
 				{

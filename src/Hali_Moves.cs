@@ -432,6 +432,7 @@ public class Hali_Moves : MonoBehaviour {
 					temp.x = -10;
 				}
 			}
+			rigidbody.velocity = temp;
 
 			float force = pc.face * 1.5f * pc.walkSpeed * 0.8f;
 
@@ -605,7 +606,7 @@ public class Hali_Moves : MonoBehaviour {
 				float untransX = 0;
 				if(pc.cplaytime > 0.24f) {
 					if(pc.cplaytime <= 0.37f) {
-						untransX = (pc.cplaytime - 0.24f) / 0.11f * 0.6f * -pc.face;
+						untransX = (pc.cplaytime - 0.24f) / (0.37f - 0.24f) * 0.6f * -pc.face;
 					}
 					else if(pc.cplaytime <= 0.75f) {
 						untransX = 0.6f * -pc.face;
@@ -649,7 +650,7 @@ public class Hali_Moves : MonoBehaviour {
 				float untransX = 0;
 				if(pc.cplaytime > 0.24f) {
 					if(pc.cplaytime <= 0.37f) {
-						untransX = (pc.cplaytime - 0.24f) / 0.11f * 0.6f * -pc.face;
+						untransX = (pc.cplaytime - 0.24f) / (0.37f - 0.24f) * 0.6f * -pc.face;
 					}
 					else if(pc.cplaytime <= 0.75f) {
 						untransX = 0.6f * -pc.face;
@@ -698,11 +699,12 @@ public class Hali_Moves : MonoBehaviour {
 		   pc.cstate.IsName("Crouch") || pc.cstate.IsName("Shield") || pc.cstate.IsName("Dizzy") ||
 		   pc.cstate.IsName("Land") || pc.cstate.IsName("Fall") || pc.cstate.IsName("Jump") ||
 		   pc.cstate.IsName("Taunt") || pc.cstate.IsName("Taunt 2") || pc.cstate.IsName("Jump Prep")) {
-			// If these states are entered while held or invincible, grabbable keeps its earlier
-			// value.
 			if(!pc.nstate.IsName("Grab")) {
 				if(!pc.held && !pc.isInvincible) {
 					pc.grabbable = true;
+				}
+				else {
+					pc.grabbable = false;
 				}
 			}
 			else {

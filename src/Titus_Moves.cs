@@ -321,6 +321,7 @@ public class Titus_Moves : MonoBehaviour {
 				if(_v.x > -10)
 					_v.x = -10;
 			}
+			rigidbody.velocity = _v;
 			// e.g. walkSpeed 1.25 gives 1.25 * 2 * .8 = 2 per step.
 			float haxis = pc.face * 2 * pc.walkSpeed * .8f;
 			rigidbody.AddForce(haxis,0,0,ForceMode.Impulse);
@@ -513,6 +514,8 @@ public class Titus_Moves : MonoBehaviour {
 				if(!pc.held && !pc.isInvincible){
 					pc.grabbable = true;
 				}		
+				else
+					pc.grabbable = false;
 			}
 			else
 				pc.grabbable = false;

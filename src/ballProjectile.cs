@@ -7,7 +7,7 @@ public class ballProjectile : MonoBehaviour {
 	
 	void FixedUpdate () {
 	// Moves speed units per step along local up; destroyed once the total reaches distance.
-	transform.Translate(transform.up * speed);
+	transform.Translate(Vector3.up * speed);
 	covered += speed;
 	if(covered >= distance)
 		Destroy(gameObject);

@@ -35,6 +35,7 @@ public class cameraTracker : MonoBehaviour
 		// Span of the zoom range, e.g. start z -20 and zmax -8 give totz 12.
 		totz     = Mathf.Abs(zmin-zmax);
 		zrate    = 10f;
+		maxcDist = xmaxDist;//The first move comes before zoom() has picked an axis
 	}
 
 	void FixedUpdate()

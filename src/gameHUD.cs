@@ -175,12 +175,12 @@ public class gameHUD : MonoBehaviour {
 						left = true;
 					}
 					
-					if(offScreen.y > cam.height - 100*hratio)
+					if(offScreen.y > cam.height - 100*vratio)
 					{
 						offScreen.y = cam.height - 100*vratio;
 						up = true;
 					}
-					else if(offScreen.y < 100*hratio)
+					else if(offScreen.y < 100*vratio)
 					{
 						offScreen.y = 100*vratio;
 						down = true;
@@ -517,7 +517,7 @@ public class gameHUD : MonoBehaviour {
 			if(damage[i] <= 200)
 			{
 				bcolor[i]    = Color.white;
-				bcolor[i].g  = Mathf.MoveTowards(1, 0.5f, damage[i]/(float)200.0);
+				bcolor[i].g  = Mathf.MoveTowards(1, 0.5f, damage[i]/(float)400.0);
 				bcolor[i].b  = bcolor[i].g;
 			}
 		}

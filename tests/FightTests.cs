@@ -88,6 +88,16 @@ public class FightTests
 		Assert.True(Fight.Until(() => Fight.gm.damage[1] > hali, 40));
 		Assert.InRange(Fight.gm.damage[1] - hali, 9, 10);
 
+		// Hali's up tilt puts its fist away after 0.7 of the move.
+		Engine.Run(60);
+		Fight.Put(2, 3);
+		Engine.Run(60);
+		Input.SetAxis("lver2", 0.6f);
+		Fight.Press("a2");
+		Input.SetAxis("lver2", 0);
+		Assert.True(Fight.Until(() => Fight.In(2, "Up Tilt") && Fight.Pc(2).cplaytime > 0.72f, 40));
+		Assert.DoesNotContain(Fight.Body(2).GetComponentsInChildren<hitBox>(), h => h.isActive);
+
 		Assert.Empty(Debug.errors);
 	}
 
@@ -152,6 +162,17 @@ public class FightTests
 			Input.SetAxis("lver2", 0);
 			Assert.True(Fight.Until(() => Fight.Count("Hali Up Sphere(Clone)") == 7, 60));
 			sphere[held] = GameObject.Find("Hali Up Sphere(Clone)").GetComponent<hitBox>().damage;
+			// They fan out upwards, the outermost at 22.5 degrees.
+			ballProjectile[] balls = Object.FindObjectsOfType<ballProjectile>();
+			Vector3[] from = System.Array.ConvertAll(balls, ball => ball.transform.position);
+			Engine.Run(4);
+			double widest = 0;
+			for (int i = 0; i < balls.Length; i++)
+			{
+				Vector3 d = balls[i].transform.position - from[i];
+				widest = System.Math.Max(widest, System.Math.Atan2(System.Math.Abs(d.x), d.y) * 180 / System.Math.PI);
+			}
+			Assert.InRange(widest, 21, 24);
 			Assert.True(Fight.Until(() => Fight.Count("Hali Up Sphere(Clone)") == 0, 60), "spheres go after their distance");
 		}
 		Assert.True(sphere[1] >= sphere[0] + 8);

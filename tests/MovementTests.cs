@@ -45,6 +45,8 @@ public class MovementTests
 		Input.SetAxis("lhor1", 1);
 		Engine.Run(5);
 		Assert.True(Fight.In(1, "Run"), "a flick runs");
+		Engine.Run(1);
+		Assert.True(Fight.Body(1).GetComponent<Rigidbody>().velocity.x > 9, "at run speed at once");
 		Input.SetAxis("lhor1", 0);
 		Engine.Run(30);
 
@@ -68,8 +70,11 @@ public class MovementTests
 		Assert.True(Fight.Body(1).GetComponent<Rigidbody>().velocity.y < 0, "no third lift");
 		Assert.Equal(1, puff.emitted);
 
-		// The shield button in the air dodges with gravity off.
-		Fight.Press("r11");
+		// The shield button in the air dodges with gravity off, and no one can grab the dodger.
+		Input.SetButton("r11", true);
+		Assert.True(Fight.Until(() => Fight.Pc(1).isInvincible, 5));
+		Assert.False(Fight.Pc(1).grabbable);
+		Input.SetButton("r11", false);
 		Engine.Run(2);
 		Assert.True(Fight.In(1, "Air Dodge"));
 		Assert.False(Fight.Body(1).GetComponent<Rigidbody>().useGravity);
