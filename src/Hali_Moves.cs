@@ -136,7 +136,7 @@ public class Hali_Moves : MonoBehaviour {
 		// skipped during a transition.
 		if(pc.cstate.IsName("Hold") && !pc.tchange) {
 			pc.grabPos = transform.position;
-			pc.grabPos.x += 1.2f * (float)pc.face;
+			pc.grabPos.x += 1.2f * pc.face;
 			if(pc.grabbedPlayer != null) {
 				pc.grabbedPlayer.BroadcastMessage("setPosition", pc.grabPos);
 			}
@@ -199,7 +199,7 @@ public class Hali_Moves : MonoBehaviour {
 					}
 					shot.BroadcastMessage("setPlayer", pc.pnum);
 					hitBox shotScript = shot.GetComponent<hitBox>();
-					shotScript.launchDirection.x *= (float)pc.face;
+					shotScript.launchDirection.x *= pc.face;
 
 					Hali_BProjectile xscr = shot.GetComponent<Hali_BProjectile>();
 					shot.BroadcastMessage("setDir", pc.face);
@@ -217,7 +217,7 @@ public class Hali_Moves : MonoBehaviour {
 					}
 					shot.BroadcastMessage("setPlayer", pc.pnum);
 					hitBox shotScript = shot.GetComponent<hitBox>();
-					shotScript.launchDirection.x *= (float)pc.face;
+					shotScript.launchDirection.x *= pc.face;
 
 					Hali_BProjectile xscr = shot.GetComponent<Hali_BProjectile>();
 					shot.BroadcastMessage("setDir", pc.face);
@@ -236,7 +236,7 @@ public class Hali_Moves : MonoBehaviour {
 					}
 					shot.BroadcastMessage("setPlayer", pc.pnum, SendMessageOptions.DontRequireReceiver);
 					hitBox shotScript = shot.GetComponent<hitBox>();
-					shotScript.launchDirection.x *= (float)pc.face;
+					shotScript.launchDirection.x *= pc.face;
 				}
 				else if(pc.cstate.IsName("Up Smash") && pc.cplaytime > 0.55f) {
 					breleased = true;

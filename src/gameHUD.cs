@@ -76,8 +76,8 @@ public class gameHUD : MonoBehaviour {
 		upNum();
 		// Layout sizes are written for 1920x1080; at 1280 wide hratio is about 0.667, so the
 		// 168.75 px face becomes 112.5 px.
-		hratio = (float)Screen.width/(float)1920;
-		vratio = (float)Screen.height/(float)1080;
+		hratio = Screen.width/1920f;
+		vratio = Screen.height/1080f;
 	}
 
 	void OnGUI()
@@ -236,7 +236,7 @@ public class gameHUD : MonoBehaviour {
 					offScreen.yMax += 10*vratio;
 					
 					// Pulses between 0.5 and 1 alpha with mflash.
-					setAlpha((float)0.5f+mflash/2);
+					setAlpha(0.5f+mflash/2);
 					GUI.DrawTexture(offScreen, tarrow);
 					
 					GUI.matrix = matrix;
@@ -512,12 +512,12 @@ public class gameHUD : MonoBehaviour {
 			else
 			{
 				dcolor[i]    = Color.red;
-				bcolor[i]    = new Color((float)1.0, (float)0.5, (float)0.5);
+				bcolor[i]    = new Color(1, 0.5f, 0.5f);
 			}
 			if(damage[i] <= 200)
 			{
 				bcolor[i]    = Color.white;
-				bcolor[i].g  = Mathf.MoveTowards(1, 0.5f, damage[i]/(float)400.0);
+				bcolor[i].g  = Mathf.MoveTowards(1, 0.5f, damage[i]/400f);
 				bcolor[i].b  = bcolor[i].g;
 			}
 		}

@@ -88,14 +88,14 @@ public class hitBox : MonoBehaviour {
 					}
 					// Knockback grows up to 8.5x at 999 damage and shrinks with resistance, e.g.
 					// power 10 gives 10 at 0 damage, 85 at 999, 42.5 at 999 with resistance 1.
-					Vector3 powVector = launchDirection*launchPower/1 * (1+7.5f*calcDam/999f)/(1+oHB.resistanceFactor);
+					Vector3 powVector = launchDirection*launchPower * (1+7.5f*calcDam/999f)/(1+oHB.resistanceFactor);
                     if (isSpike && !oHB.airborne) {
                         // A spike on a grounded target flips the vertical part and halves it, e.g.
                         // y 20 becomes -10.
                         powVector.y = -powVector.y/2;
                     }
 					// The knock value is the truncated magnitude, e.g. 12.7 becomes 12.
-					oHB.hOwner.BroadcastMessage("setKnock", ((int)(powVector.magnitude)), SendMessageOptions.DontRequireReceiver);
+					oHB.hOwner.BroadcastMessage("setKnock", (int)powVector.magnitude, SendMessageOptions.DontRequireReceiver);
 					dms.hitTransforms.Add(other.transform.root);
 					if (oHB.isPlayer) {
 						// Damage dealt is scaled by the target's proration.
@@ -111,7 +111,7 @@ public class hitBox : MonoBehaviour {
 					}
 					theEffect.transform.position = transform.position;
 					other.transform.root.BroadcastMessage("setLag", hitstun, SendMessageOptions.DontRequireReceiver);
-					other.transform.root.BroadcastMessage("struck", (Vector3)(powVector), SendMessageOptions.DontRequireReceiver);
+					other.transform.root.BroadcastMessage("struck", powVector, SendMessageOptions.DontRequireReceiver);
 					other.transform.root.BroadcastMessage("setStale", identifier, SendMessageOptions.DontRequireReceiver);
 					GameObject gc = GameObject.FindGameObjectWithTag("GameController");
 					if (gc != null) {
