@@ -10,7 +10,6 @@ public class Hali_Damager : MonoBehaviour {
 	int charge;
 	hitBox.dmUpdater dmReset;
 	bool madesound;
-	bool specialed;
 	void Start () {
 		pc = GetComponent<playerController>();
 		dmReset = new hitBox.dmUpdater();

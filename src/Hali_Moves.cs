@@ -200,8 +200,6 @@ public class Hali_Moves : MonoBehaviour {
 					shot.BroadcastMessage("setPlayer", pc.pnum);
 					hitBox shotScript = shot.GetComponent<hitBox>();
 					shotScript.launchDirection.x *= pc.face;
-
-					Hali_BProjectile xscr = shot.GetComponent<Hali_BProjectile>();
 					shot.BroadcastMessage("setDir", pc.face);
 				}
 				else if(pc.cstate.IsName("Forward Throw") && pc.cplaytime >= 0.2f) {
@@ -218,8 +216,6 @@ public class Hali_Moves : MonoBehaviour {
 					shot.BroadcastMessage("setPlayer", pc.pnum);
 					hitBox shotScript = shot.GetComponent<hitBox>();
 					shotScript.launchDirection.x *= pc.face;
-
-					Hali_BProjectile xscr = shot.GetComponent<Hali_BProjectile>();
 					shot.BroadcastMessage("setDir", pc.face);
 				}
 				else if(pc.cstate.IsName("Down Tilt") && pc.cplaytime >= 0.27f) {
@@ -747,7 +743,6 @@ public class Hali_Moves : MonoBehaviour {
 	/// </summary>
 	private void setPosition(Vector3 pos) {
 		pos.x += 0.5f * pc.face;
-		pos.y = pos.y;
 		transform.position = pos;
 	}
 

@@ -10,7 +10,6 @@ public class Hali_Sound : MonoBehaviour {
 	private bool rollsnd;
 	private bool landsnd;
 	private bool dodgesnd;
-	private bool grabsnd;
 	private bool walksnd;
 	private bool runsnd;
 	private bool floorsnd;

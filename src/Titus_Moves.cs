@@ -454,7 +454,7 @@ public class Titus_Moves : MonoBehaviour {
 			if(!pc.upbed){
 				if(pc.lbhor <= -0.1f)
 					pc.face = -pc.face;
-				rigidbody.velocity = Vector3.zero + new Vector3(0,5,0);
+				rigidbody.velocity = new Vector3(0,5,0);
 				float _y = 50;
 				float _x = 5 * pc.face;
 				rigidbody.AddForce(_x,_y,0,ForceMode.Impulse);
@@ -467,8 +467,7 @@ public class Titus_Moves : MonoBehaviour {
 		}
 		
 		if(pc.cstate.IsName("Up B")){
-			float f = 0;	
-			f = pc.haxis + pc.face;
+			float f = pc.haxis + pc.face;
 			if((pc.lhor > 0  && pc.lbhor == 0))
 				f/=4;
 			rigidbody.AddForce(f,0,0,ForceMode.Impulse);

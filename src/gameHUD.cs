@@ -696,7 +696,6 @@ public class gameHUD : MonoBehaviour {
 			for(int i = 0; i < players.Length; i++)
 			{
 				Transform player = players[i];
-				bool intersect   = false;
 
 				if(player != null)
 				{
@@ -706,8 +705,6 @@ public class gameHUD : MonoBehaviour {
 					if(box.Contains(pos, true))
 					{
 						fadeFactor[element] = .3f;
-						
-						intersect = true;
 					}
 				}
 			}
