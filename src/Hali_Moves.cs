@@ -599,37 +599,37 @@ public class Hali_Moves : MonoBehaviour {
 				// moves back 0.6 from 0.24 to 0.37 of play time, then forward 1.5 by 0.75, ending
 				// 0.9 toward the facing. Y rises 2 from -1.75 between 0.26 and 0.51, sinks 0.25 by
 				// 0.7, then snaps to ledge height.
-				float untransX = 0;
+				float offsetX = 0;
 				if(pc.cplaytime > 0.24f) {
 					if(pc.cplaytime <= 0.37f) {
-						untransX = (pc.cplaytime - 0.24f) / (0.37f - 0.24f) * 0.6f * -pc.face;
+						offsetX = (pc.cplaytime - 0.24f) / (0.37f - 0.24f) * 0.6f * -pc.face;
 					}
 					else if(pc.cplaytime <= 0.75f) {
-						untransX = 0.6f * -pc.face;
-						untransX += (pc.cplaytime - 0.37f) / (0.75f - 0.37f) * 1.5f * pc.face;
+						offsetX = 0.6f * -pc.face;
+						offsetX += (pc.cplaytime - 0.37f) / (0.75f - 0.37f) * 1.5f * pc.face;
 					}
 					else {
-						untransX = 0.6f * -pc.face;
-						untransX += 1.5f * pc.face;
+						offsetX = 0.6f * -pc.face;
+						offsetX += 1.5f * pc.face;
 					}
 				}
 
-				float untransY = -1.75f;
+				float offsetY = -1.75f;
 				if(pc.cplaytime >= 0.26f) {
 					if(pc.cplaytime <= 0.51f) {
-						untransY += (pc.cplaytime - 0.26f) / (0.51f - 0.26f) * 2f;
+						offsetY += (pc.cplaytime - 0.26f) / (0.51f - 0.26f) * 2f;
 					}
 					else if(pc.cplaytime <= 0.7f) {
-						untransY += 2f;
-						untransY -= (pc.cplaytime - 0.51f) / (0.7f - 0.51f) * 0.25f;
+						offsetY += 2f;
+						offsetY -= (pc.cplaytime - 0.51f) / (0.7f - 0.51f) * 0.25f;
 					}
 					else {
-						untransY = 0;
+						offsetY = 0;
 					}
 				}
 
-				transform.position = new Vector3(pc.tledge.transform.position.x + (untransX), 
-				                                 pc.tledge.transform.position.y + (untransY), 
+				transform.position = new Vector3(pc.tledge.transform.position.x + (offsetX), 
+				                                 pc.tledge.transform.position.y + (offsetY), 
 				                                 transform.position.z);
 		       if(pc.cplaytime > 0.75f) {
 					pc.isLedging = false;
@@ -643,37 +643,37 @@ public class Hali_Moves : MonoBehaviour {
 				rigidbody.Sleep();
 				rigidbody.useGravity = false;
 				
-				float untransX = 0;
+				float offsetX = 0;
 				if(pc.cplaytime > 0.24f) {
 					if(pc.cplaytime <= 0.37f) {
-						untransX = (pc.cplaytime - 0.24f) / (0.37f - 0.24f) * 0.6f * -pc.face;
+						offsetX = (pc.cplaytime - 0.24f) / (0.37f - 0.24f) * 0.6f * -pc.face;
 					}
 					else if(pc.cplaytime <= 0.75f) {
-						untransX = 0.6f * -pc.face;
-						untransX += (pc.cplaytime - 0.37f) / (0.75f - 0.37f) * 1.5f * pc.face;
+						offsetX = 0.6f * -pc.face;
+						offsetX += (pc.cplaytime - 0.37f) / (0.75f - 0.37f) * 1.5f * pc.face;
 					}
 					else {
-						untransX = 0.6f * -pc.face;
-						untransX += 1.5f * pc.face;
+						offsetX = 0.6f * -pc.face;
+						offsetX += 1.5f * pc.face;
 					}
 				}
 				
-				float untransY = -1.75f;
+				float offsetY = -1.75f;
 				if(pc.cplaytime >= 0.26f) {
 					if(pc.cplaytime <= 0.51f) {
-						untransY += (pc.cplaytime - 0.26f) / (0.51f - 0.26f) * 2f;
+						offsetY += (pc.cplaytime - 0.26f) / (0.51f - 0.26f) * 2f;
 					}
 					else if(pc.cplaytime <= 0.7f) {
-						untransY += 2f;
-						untransY -= (pc.cplaytime - 0.51f) / (0.7f - 0.51f) * 0.25f;
+						offsetY += 2f;
+						offsetY -= (pc.cplaytime - 0.51f) / (0.7f - 0.51f) * 0.25f;
 					}
 					else {
-						untransY = 0;
+						offsetY = 0;
 					}
 				}
 				
-				transform.position = new Vector3(pc.tledge.transform.position.x + (untransX), 
-				                                 pc.tledge.transform.position.y + (untransY), 
+				transform.position = new Vector3(pc.tledge.transform.position.x + (offsetX), 
+				                                 pc.tledge.transform.position.y + (offsetY), 
 				                                 transform.position.z);
 				if(pc.cplaytime > 0.75f) {
 					pc.isLedging = false;

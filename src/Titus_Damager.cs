@@ -1066,10 +1066,10 @@ public class Titus_Damager : MonoBehaviour {
 					// specialed makes the spawner appear once per pass through this window. It is
 					// re-armed only by the else branch, that is, after leaving the window.
 					if(!specialed){
-						GameObject tod = Instantiate(Resources.Load ("Sword Spawner")) as GameObject;
+						GameObject spawner = Instantiate(Resources.Load ("Sword Spawner")) as GameObject;
 						// The spawner is given the owner's player number so its projectiles know
 						// which player they belong to.
-						tod.GetComponent<SwordSpawner>().pNum = pc.pnum;
+						spawner.GetComponent<SwordSpawner>().pNum = pc.pnum;
 						specialed = true;
 					}
 				}else{

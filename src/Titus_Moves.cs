@@ -75,9 +75,9 @@ public class Titus_Moves : MonoBehaviour {
 			pc.grabPos = transform.position;
 			// Back throw swings the held player from 1.6 in front to 1.6 behind; MoveTowards with
 			// cplaytime/.1 covers the full 3.2 by cplaytime 0.32.
-			float _g = pc.grabPos.x + 1.6f * -pc.face;
+			float _goal = pc.grabPos.x + 1.6f * -pc.face;
 			pc.grabPos.x += 1.6f * pc.face;
-			pc.grabPos.x = Mathf.MoveTowards(pc.grabPos.x,_g,pc.cplaytime/.1f);
+			pc.grabPos.x = Mathf.MoveTowards(pc.grabPos.x,_goal,pc.cplaytime/.1f);
 			if(pc.grabbedPlayer != null)			
 				pc.grabbedPlayer.BroadcastMessage("setPosition",pc.grabPos);
 		}
@@ -306,10 +306,10 @@ public class Titus_Moves : MonoBehaviour {
 
 	void upForce(){ //Force applications for special moves that involve pushing the player with certain force. Do not use if you directly move player using transform.position in attack.
 		if(pc.cstate.IsName("Locomotion") && pc.lhor > 0.2f) {
-			float haxis = pc.haxis * pc.walkSpeed * .8f;
-			rigidbody.AddForce(haxis,0,0,ForceMode.Impulse);
+			float force = pc.haxis * pc.walkSpeed * .8f;
+			rigidbody.AddForce(force,0,0,ForceMode.Impulse);
 			if(pc.hitlag > 0)
-				pc.savForce += new Vector3(haxis,0,0);
+				pc.savForce += new Vector3(force,0,0);
 	    }
 		else if((pc.cstate.IsName("Run") || (pc.cstate.IsName("Run2") && pc.lhor == 1))) {
 			Vector3 _v = rigidbody.velocity;
@@ -323,10 +323,10 @@ public class Titus_Moves : MonoBehaviour {
 			}
 			rigidbody.velocity = _v;
 			// e.g. walkSpeed 1.25 gives 1.25 * 2 * .8 = 2 per step.
-			float haxis = pc.face * 2 * pc.walkSpeed * .8f;
-			rigidbody.AddForce(haxis,0,0,ForceMode.Impulse);
+			float force = pc.face * 2 * pc.walkSpeed * .8f;
+			rigidbody.AddForce(force,0,0,ForceMode.Impulse);
 			if(pc.hitlag > 0)
-				pc.savForce += new Vector3(haxis,0,0);
+				pc.savForce += new Vector3(force,0,0);
 	    }
 
 		if(pc.tstate.IsUserName("rprep") || pc.nstate.IsName("Run") || pc.nstate.IsName("Run2")){
@@ -335,14 +335,14 @@ public class Titus_Moves : MonoBehaviour {
 		}
 
 		if(pc.cstate.IsName("Jump Prep") && pc.rprep>0){
-			float _t = pc.face * 75 * pc.walkSpeed;
-			rigidbody.AddForce(_t,0,0);
+			float force = pc.face * 75 * pc.walkSpeed;
+			rigidbody.AddForce(force,0,0);
 			
 		}
 
 		if(pc.cstate.IsName("Dash Attack") && !pc.tchange){
-			float _t = pc.face * 50 * pc.walkSpeed;
-			rigidbody.AddForce(_t,0,0);
+			float force = pc.face * 50 * pc.walkSpeed;
+			rigidbody.AddForce(force,0,0);
 		}
 
 		if(pc.cstate.IsName("Dash Grab")){

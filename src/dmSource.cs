@@ -16,9 +16,9 @@ public class dmSource : MonoBehaviour {
         hitTransforms.TrimToSize();
         if(hitTransforms.Capacity > 0)
         {
-            foreach(Object transform in hitTransforms)
+            foreach(Object hitTransform in hitTransforms)
             {//For everything that was hit
-                if(transform == victim)
+                if(hitTransform == victim)
                 {//If this transform was hit, return true and get out
                     return true;
                 }

@@ -75,19 +75,19 @@ public class mColor : MonoBehaviour {
 		fg = new Vector3(500.0f/255.0f, 500.0f/255.0f, 500.0f/255.0f );
 		fColor = Color.black;
 		
-		Color go2 = new Color(fg.x, fg.y, fg.z);
+		Color fgColor = new Color(fg.x, fg.y, fg.z);
 		
 		//Setting Up The Dizzy Colors
 		dizzyBases = new Color[3];
 		// Each channel is about 0.98, for example red is (0.98, 0, 0). Alpha is halved to 0.5, but
 		// only r, g and b are ever added to materials.
-		dizzyBases[0] = Color.red * go2 / 2;
-		dizzyBases[1] = Color.blue * go2 / 2;
-		dizzyBases[2] = Color.green * go2 / 2;
+		dizzyBases[0] = Color.red * fgColor / 2;
+		dizzyBases[1] = Color.blue * fgColor / 2;
+		dizzyBases[2] = Color.green * fgColor / 2;
 		dizzyColor = dizzyBases[0];
 		
 		//Setting Up The Charge Colors
-		chargeColor = Color.yellow * go2 / 0.5f;
+		chargeColor = Color.yellow * fgColor / 0.5f;
 		chargeColor.a = 1;
 		maxChargeColor = chargeColor;
 		// This is the fade rate of the white flash in units per second. setFtime can change it.
