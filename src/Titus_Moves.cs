@@ -545,7 +545,7 @@ public class Titus_Moves : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Called for one step by ledgeBox; a ledge is grabbed only when its grabber is empty, its
+	/// Called for one step by ledgeChecker; a ledge is grabbed only when its grabber is empty, its
 	/// usableTimer is done and ktimer is zero.
 	/// </summary>
 	void ledgeFound(ledgeBox lb){//This is a one frame function that tells if you're going to grab a ledge. if you do, it starts the Ledge Grab and other timers for ledge control

@@ -59,7 +59,7 @@ public class playerController : MonoBehaviour {
 
 	//Shield
 	public bool shieldbreak;
-	public float shieldHealth = 50;
+	public float shieldHealth = maxShield;
 	const float maxShield = 50;
 
 	//Hitlag
