@@ -83,6 +83,17 @@ public class MatchTests
 		Assert.True(gm.characters[0].GetComponent<playerController>().spawning);
 		Assert.Equal(0, hud.damage[0]);
 
+		// In the corner both the left and the bottom wall destroy it in the same step.
+		hud.stock[0] = 3;
+		Input.SetAxis("lver1", -0.3f);
+		Engine.Run(1);
+		Fight.Put(1, -20, -12);
+		Engine.Run(1);
+		Assert.True(gm.characters[0] == null);
+		Assert.Empty(Debug.errors);
+		Engine.Run(105);
+		Assert.True(gm.characters[0] != null);
+
 		hud.stock[0] = 1;
 		Input.SetAxis("lver1", -0.3f);
 		Engine.Run(1);
